@@ -1,4 +1,4 @@
-namespace Obsalin
+namespace Obsalin.Utils
 {
 	public class AppSettings
 	{

@@ -1,8 +1,16 @@
 using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Net;
+using System.Text.RegularExpressions;
+using System.Threading.Tasks;
 using System.Windows.Forms;
 using Microsoft.Web.WebView2.Core;
+using Newtonsoft.Json;
 using Obsalin.LansaRio;
 using Obsalin.Shared;
+using Obsalin.Utils;
 using Scraper_Base.Common;
 using Sunny.UI;
 
@@ -10,6 +18,54 @@ namespace Obsalin
 {
     public partial class FrmLansaRio : FrmWithCallBack
     {
+        private static readonly string SessionFile = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "session.json");
+
+        public AppSession Session { get; set; }
+
+        public FrmLansaRio()
+        {
+            InitializeComponent();
+            Session = File.Exists(SessionFile)
+                ? JsonConvert.DeserializeObject<AppSession>(File.ReadAllText(SessionFile))
+                : new AppSession(Name, Text, new AppSettings());
+        }
+
+        private void FrmLansaRio_Load(object sender, EventArgs e)
+        {
+            SetFilterUrls();
+            Result.Datas = Session.Results;
+            Session.SetData(Result.Datas, Session.Logs);
+            LimitResults.Value = Session.TargetLimit;
+            BtnContinue.Visible = PendingTargets().Any();
+        }
+
+        private IEnumerable<LeadTarget> PendingTargets()
+        {
+            return Session.Targets.Where(target => !Result.Datas.Exists(lead => lead.Url == target.Url));
+        }
+
+        private void BtnProses_Click(object sender, EventArgs e)
+        {
+            if (Session.IsProcessing)
+            {
+                StopProses();
+            }
+            else
+            {
+                ShowProses();
+            }
+        }
+
+        private void BtnContinue_Click(object sender, EventArgs e)
+        {
+            ShowProses();
+        }
+
+        private void timerSaveSetting_Tick(object sender, EventArgs e)
+        {
+            SaveSession(true);
+        }
+
         private void ShowProses()
         {
             BtnContinue.Visible = false;
@@ -31,6 +87,56 @@ namespace Obsalin
                 timerSaveSetting.Enabled = true;
                 timerSaveToDb.Enabled = true;
                 GetDetail();
+            }
+        }
+
+        private async void GetDetail()
+        {
+            List<LeadTarget> targets = PendingTargets().Take((int)LimitResults.Value).ToList();
+            Progres.Maximum = targets.Count;
+            Progres.Value = 0;
+            Random random = new Random();
+            for (int i = 0; i < targets.Count && Session.IsProcessing; i++)
+            {
+                Waiting.Visible = true;
+                await Task.Delay(random.Next(Session.Cfg.IntervalDetailMin, Session.Cfg.IntervalDetailMax + 1) * 1000);
+                HideIdling();
+                if (!Session.IsProcessing)
+                {
+                    break;
+                }
+
+                string url = targets[i].Url;
+                try
+                {
+                    string html = await Browser.GetHtml(url);
+                    string name = Regex.Match(html, "<h1[^>]*>(.*?)</h1>", RegexOptions.IgnoreCase | RegexOptions.Singleline).Groups[1].Value;
+                    Lead lead = new Lead
+                    {
+                        Url = url,
+                        Name = WebUtility.HtmlDecode(Regex.Replace(name, "<[^>]*>", "")).Trim(),
+                        Phone = Regex.Match(html, "href\\s*=\\s*[\"']tel:([^\"']*)", RegexOptions.IgnoreCase).Groups[1].Value
+                    };
+                    if (Session.Cfg.IsSaveOnlyHasPhone && string.IsNullOrEmpty(lead.Phone))
+                    {
+                        Session.JmlIgnored++;
+                    }
+                    else
+                    {
+                        Result.AddData(lead);
+                        Session.JmlInsert++;
+                    }
+                }
+                catch (Exception ex)
+                {
+                    Session.Logs.Add(new Log { Time = DateTime.UtcNow, Message = url + ": " + ex.Message });
+                }
+                AddProgres();
+            }
+
+            if (Session.IsProcessing)
+            {
+                StopProses();
             }
         }
 
@@ -99,8 +205,14 @@ namespace Obsalin
             BtnExportToExcel.Visible = Result.Datas.Count > 0;
             timerSaveSetting.Enabled = false;
             timerSaveToDb.Enabled = false;
-            Session.LastUpdate = DateTime.Now;
+            Session.LastUpdate = DateTime.UtcNow;
             SaveSession(false);
+        }
+
+        private void SaveSession(bool isAuto)
+        {
+            Session.SetData(Result.Datas, Session.Logs);
+            File.WriteAllText(SessionFile, JsonConvert.SerializeObject(Session, Formatting.Indented));
         }
 
 #pragma warning disable CA1822 // Mark members as static

@@ -1,0 +1,11 @@
+namespace Obsalin
+{
+	public class Lead
+	{
+		public string Name { get; set; }
+
+		public string Phone { get; set; }
+
+		public string Url { get; set; }
+	}
+}
