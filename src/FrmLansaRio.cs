@@ -22,6 +22,8 @@ namespace Obsalin
 
         public AppSession Session { get; set; }
 
+        private bool isGettingDetail;
+
         public FrmLansaRio()
         {
             InitializeComponent();
@@ -92,6 +94,12 @@ namespace Obsalin
 
         private async void GetDetail()
         {
+            if (isGettingDetail)
+            {
+                return;
+            }
+
+            isGettingDetail = true;
             List<LeadTarget> targets = PendingTargets().Take((int)LimitResults.Value).ToList();
             Progres.Maximum = targets.Count;
             Progres.Value = 0;
@@ -134,6 +142,7 @@ namespace Obsalin
                 AddProgres();
             }
 
+            isGettingDetail = false;
             if (Session.IsProcessing)
             {
                 StopProses();

@@ -113,6 +113,21 @@ namespace Scraper.Tests
         }
 
         [Fact]
+        public void StartRightAfterStopGoesOnInOneRun()
+        {
+            using (FrmLansaRio form = Open(new AppSettings { IntervalDetailMin = 1, IntervalDetailMax = 1 }, WithPhone, WithoutPhone, Missing))
+            {
+                form.BtnProses.PerformClick();
+                Pump(() => form.Result.Datas.Count > 0, 30);
+                form.BtnProses.PerformClick();
+                Run(form, form.BtnProses);
+
+                Assert.Equal(new[] { WithPhone, WithoutPhone }, form.Result.Datas.Select(lead => lead.Url));
+                Assert.Equal("Start", form.BtnProses.Text);
+            }
+        }
+
+        [Fact]
         public void SaveOnlyHasPhoneIgnoresThePageWithoutPhone()
         {
             using (FrmLansaRio form = Open(new AppSettings { IntervalDetailMin = 0, IntervalDetailMax = 0, IsSaveOnlyHasPhone = true }, WithPhone, WithoutPhone))
