@@ -7,7 +7,7 @@ namespace Obsalin
     public class AppSession
     {
 
-        #region 欳ﾅﾚｳ余
+        #region Properties
         public string Code { get; set; }
 
         public string Name { get; set; }
@@ -41,7 +41,7 @@ namespace Obsalin
         /// Always set from UtcNow, so compare it only with UTC times.
         /// </summary>
         public DateTime LastUpdate { get; set; }
-        #endregion 欳ﾅﾚｳ余
+        #endregion Properties
 
         /// <summary>
         /// After construction every list is empty rather than null, and City, Url, Phone and Phone2
