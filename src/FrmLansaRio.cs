@@ -71,9 +71,7 @@ namespace Obsalin
         private void ShowProses()
         {
             BtnContinue.Visible = false;
-            string lastProcess = Session.LastProcess;
-            string b = Module1.SERT("", 665863823);
-            if (lastProcess == b)
+            if (Session.LastProcess == Module1.SERT("", 665863823))
             {
                 Category.Enabled = false;
                 LimitResults.Enabled = false;
