@@ -28,7 +28,7 @@ namespace Obsalin
         public int ScrollKe { get; set; } = 1;
         public bool IsProcessing { get; set; } = false;
         public bool IsStopScroll { get; set; } = false;
-        public Obsalin.Utils.AppSettings Cfg { get; set; }
+        public AppSettings Cfg { get; set; }
         public List<LeadTarget> Targets { get; set; }
         public List<Lead> Results { get; set; }
         public List<Log> Logs { get; set; }

@@ -30,8 +30,8 @@ namespace Obsalin.Utils
 		{
 			Username = "";
 			Password = "";
-			PhoneFormat = global::Module1.SERT("", 28259853);
-			FilterPhoneInitial = global::Module1.SERT("", 646372301);
+			PhoneFormat = Module1.SERT("", 28259853);
+			FilterPhoneInitial = Module1.SERT("", 646372301);
 			IsSaveOnlyHasPhone = false;
 			IntervalListMin = 1;
 			IntervalListMax = 5;
@@ -39,7 +39,7 @@ namespace Obsalin.Utils
 			IntervalNextPageMax = 5;
 			IntervalDetailMin = 1;
 			IntervalDetailMax = 5;
-			FilterUrls = global::Module1.SERT("", 1269293725);
+			FilterUrls = Module1.SERT("", 1269293725);
 		}
 	}
 }
